@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Both callbacks are empty, so this component does nothing at runtime.
+/// </summary>
+public class GroundImpact : MonoBehaviour 
+{
+	void Start () 
+	{
+	}
+
+	void Update () 
+	{
+
+	}
+}
