@@ -1,0 +1,4 @@
+public class ScoreManager {
+
+	public static int score;
+}
