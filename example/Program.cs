@@ -1,4 +1,4 @@
-// The host's part: builds the scene that the editor would hold, then plays it from commands on standard input.
+// The host's part: builds the scene that the editor would hold, then plays it from standard input.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -91,6 +91,8 @@ public class Program {
 			var bullet = Make ("Bullet", target.transform.position, null, typeof (Rigidbody), typeof (BoxCollider));
 			bullet.tag = "BulletH";
 			bullet.GetComponent<Rigidbody> ().useGravity = false;
+			Engine.Run (1 / 60f);
+			bullet.SetActive (false);
 			break;
 		case "laser":
 			for (int i = int.Parse (words [1]); i > 0; i--)
