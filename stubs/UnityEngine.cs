@@ -207,8 +207,8 @@ namespace UnityEngine {
 		public Rigidbody attachedRigidbody {
 			get {
 				for (var t = transform; t != null; t = t.parent)
-					if (t.GetComponent<Rigidbody> () != null)
-						return t.GetComponent<Rigidbody> ();
+					if (t.GetComponent<Rigidbody> () is Rigidbody body)
+						return body;
 				return null;
 			}
 		}
