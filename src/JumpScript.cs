@@ -30,7 +30,7 @@ public class JumpScript : MonoBehaviour
 
 	public void OnClick(){
 		
-		if (gc.isGrounded == true) {
+		if (gc.isGrounded == true && !testing) {
 			
 				testing = true;
 				anim.SetBool ("JumpBool", true);
@@ -43,8 +43,8 @@ public class JumpScript : MonoBehaviour
 
 	void jump()
 	{
-		// This is one step of jumpForce times deltaTime: 3000 at 60 fps moves 50 units at once.
-		Megatron2.transform.Translate(Vector3.up * jumpForce * Time.deltaTime, Space.World);
+		// This is one fixed step of jumpForce, so the lift is the same at any frame rate.
+		Megatron2.transform.Translate(Vector3.up * jumpForce * Time.fixedDeltaTime, Space.World);
 	}
 
 	void gravity()
@@ -67,6 +67,7 @@ public class JumpScript : MonoBehaviour
 
 	void counteraddition(){
 		counter = 1;
+		testing = false;
 	}
 
 

@@ -147,6 +147,7 @@ namespace UnityEngine {
 			GameObject.scene.Clear ();
 			due.Clear ();
 			Time.time = 0;
+			Time.timeScale = 1;
 			build ();
 		}
 
@@ -175,7 +176,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public static class Time { public static float deltaTime, time, timeScale = 1; }
+	public static class Time { public static float deltaTime, time, timeScale = 1, fixedDeltaTime = 1 / 60f; }
 
 	public static class Random {
 		static System.Random generator = new ();

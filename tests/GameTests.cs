@@ -15,13 +15,16 @@ public class GameTests {
 
 	[Fact]
 	public void JumpLiftsOnlyFromTheGround () {
-		player.GetComponent<JumpScript> ().OnClick ();
+		var jump = player.GetComponent<JumpScript> ();
+		jump.OnClick ();
+		jump.OnClick ();
 		Assert.True (player.GetComponent<Animator> ().GetBool ("JumpBool"));
-		Engine.Run (0.6f);
-		Assert.True (player.transform.position.y > 40);
-		Engine.Run (0.1f);
-		player.GetComponent<JumpScript> ().OnClick ();
-		Engine.Run (0.6f);
+		Time.timeScale = 2;
+		Engine.Run (0.3f);
+		Assert.InRange (player.transform.position.y, 40, 60);
+		Engine.Run (0.05f);
+		jump.OnClick ();
+		Engine.Run (0.3f);
 		Assert.True (player.transform.position.y < 50);
 	}
 
