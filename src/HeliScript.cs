@@ -78,7 +78,7 @@ public class HeliScript : MonoBehaviour {
 	}
 
 	void OnParticleCollision( GameObject other){
-		if (other.gameObject.tag == "Fire") {
+		if (other.tag == "Fire") {
 			Debug.Log ("collideHeli");
 			laserHeli (10);
 		}
