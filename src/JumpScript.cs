@@ -44,7 +44,7 @@ public class JumpScript : MonoBehaviour
 	void jump()
 	{
 		// This is one fixed step of jumpForce, so the lift is the same at any frame rate.
-		Megatron2.transform.Translate(Vector3.up * jumpForce * Time.fixedDeltaTime, Space.World);
+		Megatron2.Translate(Vector3.up * jumpForce * Time.fixedDeltaTime, Space.World);
 	}
 
 	void gravity()
