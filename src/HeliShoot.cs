@@ -17,7 +17,7 @@ public class HeliShoot : MonoBehaviour
 	AudioSource gunAudio;
 	float distance;
 
-	public UnityEngine.NavMeshAgent nav;
+	public NavMeshAgent nav;
 
 	void Awake ()
 	{
