@@ -59,7 +59,7 @@ public class HeliShoot : MonoBehaviour
 	public void ShootSettings(){
 		Shoot ();
 		// Light and line are hidden 0.2 seconds after each shot.
-		Invoke ("DisableEffects", .2f);
+		Invoke ("DisableEffects", effectsDisplayTime);
 	}
 
 	public void Shoot ()
