@@ -84,7 +84,7 @@ public class HeliShoot : MonoBehaviour
 			// A collider may carry several of these, and each one present takes the shot.
 			CharacterScript robot = shootHit.collider.GetComponent <CharacterScript> ();
 			CarDamage car = shootHit.collider.GetComponent <CarDamage> ();
-			TronCharacterScript unit1 = shootHit.collider.GetComponent <TronCharacterScript> ();
+			TronCharacterScript tron = shootHit.collider.GetComponent <TronCharacterScript> ();
 
 			if (robot != null) {
 				robot.TakeDamage (damagePerShot, shootHit.normal);
@@ -94,8 +94,8 @@ public class HeliShoot : MonoBehaviour
 				car.TakeDamage (damagePerShot, shootHit.point);
 			}
 
-			if (unit1 != null) {
-				unit1.TakeDamage (damagePerShot, shootHit.point);
+			if (tron != null) {
+				tron.TakeDamage (damagePerShot, shootHit.point);
 			}
 
 			gunLine.SetPosition (1, shootHit.point);
